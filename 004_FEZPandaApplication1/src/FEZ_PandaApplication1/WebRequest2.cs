@@ -1,14 +1,11 @@
 using System;
 using Microsoft.SPOT;
 using Microsoft.SPOT.Net.NetworkInformation;
-using Microsoft.SPOT.Touch;
 using GHIElectronics.NETMF.FEZ;
 using GHIElectronics.NETMF.Hardware;
 using GHIElectronics.NETMF.Net;
 using GHIElectronics.NETMF.Net.NetworkInformation;
-using GHIElectronics.NETMF.Device;
 using System.Collections;
-using GHIElectronics.NETMF.System;
 
 namespace FEZ_PandaApplication1
 {
