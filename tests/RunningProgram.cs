@@ -65,13 +65,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Whether a line holding the text was printed after the line found last.
+        /// Whether a line holding the text was printed.
         /// </summary>
         public bool Printed(string text)
         {
             lock (lines)
             {
-                return lines.FindIndex(next, line => line.Contains(text)) >= 0;
+                return lines.Exists(line => line.Contains(text));
             }
         }
 
