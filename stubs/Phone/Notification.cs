@@ -23,12 +23,6 @@ namespace Microsoft.Phone.Notification
 
     public class NotificationChannelErrorEventArgs : EventArgs
     {
-        public NotificationChannelErrorEventArgs(string message)
-        {
-            Message = message;
-        }
-
-        public string Message { get; private set; }
     }
 
     public class HttpNotificationChannel
@@ -81,9 +75,9 @@ namespace Microsoft.Phone.Notification
                 listener.Prefixes.Add(prefix);
                 listener.Start();
             }
-            catch (HttpListenerException e)
+            catch (HttpListenerException)
             {
-                ThreadPool.QueueUserWorkItem(state => ErrorOccurred(this, new NotificationChannelErrorEventArgs(e.Message)));
+                ThreadPool.QueueUserWorkItem(state => ErrorOccurred(this, new NotificationChannelErrorEventArgs()));
                 return;
             }
             ChannelUri = new Uri(prefix + name);

@@ -14,10 +14,9 @@ namespace Microsoft.Phone.Controls
 
         public event EventHandler<NavigationFailedEventArgs> NavigationFailed;
 
-        public bool Navigate(Uri source)
+        public void Navigate(Uri source)
         {
             if (Navigated != null) Navigated(this, new NavigationEventArgs());
-            return true;
         }
     }
 
