@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Threading.Tasks;
 using GHIElectronics.NETMF.Net;
 using GHIElectronics.NETMF.USBHost;
 using Microsoft.SPOT.Hardware;
@@ -27,7 +28,10 @@ namespace Tests
             Assert.Equal("PPP connection is already established", Assert.Throws<Exception>(() => PPP.Connect("user", "password")).Message);
             Assert.Equal("Can not Disable PPP while PPP connection is established", Assert.Throws<Exception>(() => PPP.Disable()).Message);
 
-            Assert.Equal(PPP.ConnectionStatus.Disconnected, PPP.Disconnect());
+            // The stand-in modem drops the link before its hang-up call returns.
+            Task<PPP.ConnectionStatus> disconnect = Task.Run(() => PPP.Disconnect());
+            Assert.True(disconnect.Wait(5000));
+            Assert.Equal(PPP.ConnectionStatus.Disconnected, disconnect.Result);
             PPP.Disable();
             Assert.False(PPP.IsEnabled);
         }

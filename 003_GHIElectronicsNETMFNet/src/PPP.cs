@@ -204,16 +204,16 @@ namespace GHIElectronics.NETMF.Net
 
                         Connect_Helper(username, password, 0);
 
-                        // Blocks with no timeout until the handler sees the link come up, or sees
-                        // it report not available. If neither event arrives, this call never
-                        // returns.
-                        connect_blocking.WaitOne();
+                        // Blocks until the handler sees the link come up, or sees it report not
+                        // available. A failed dial raises no event when the network was already
+                        // unavailable, so the wait ends after a minute at the latest.
+                        connect_blocking.WaitOne(60000, false);
                         
                     }
-                    catch
+                    finally
                     {
-                        // The handler is detached only when dialing throws. On success it stays
-                        // subscribed, and each later Connect adds another subscription.
+                        // The handler is detached whether dialing succeeds or throws; an exception
+                        // from dialing goes on to the caller.
                         NetworkChange.NetworkAvailabilityChanged -= NetworkChange_NetworkAvailabilityChanged;
                     }
 
@@ -245,13 +245,15 @@ namespace GHIElectronics.NETMF.Net
             {
                 disconnect_blocking.Reset();
 
-                // The handler is attached only after the native disconnect has been started. An
-                // availability event raised before subscription would leave the wait below
-                // blocked.
+                // The handler is attached before the native disconnect starts, so that an
+                // availability change raised during Disconnect_Helper is not missed.
+                NetworkChange.NetworkAvailabilityChanged += NetworkChange_NetworkAvailabilityChanged;
+
                 Disconnect_Helper();
 
-                NetworkChange.NetworkAvailabilityChanged += NetworkChange_NetworkAvailabilityChanged;
-                disconnect_blocking.WaitOne();
+                // A link that was already down raises no event, so this wait too ends after a
+                // minute at the latest.
+                disconnect_blocking.WaitOne(60000, false);
                 NetworkChange.NetworkAvailabilityChanged -= NetworkChange_NetworkAvailabilityChanged;
 
                 return GetLastStatus_Helper();

@@ -1,7 +1,7 @@
 // Stand-in for the board's firmware: the native side of the network library's InternalCall
 // members (Ethernet, PPP, WiFi), bound to them at build time by stubs/NativeBinder. Each class
-// keeps its interface's state; a PPP link comes up or goes down a moment after it is asked to,
-// reported from another thread through NetworkChange, as a modem does.
+// keeps its interface's state; a PPP link comes up a moment after it is dialed, reported from
+// another thread through NetworkChange, and goes down at once when hung up, as a modem does.
 using System.Threading;
 using Microsoft.SPOT.Net.NetworkInformation;
 
@@ -69,7 +69,11 @@ namespace BoardFirmware
 
         public static void Connect_Helper(string username, string password, uint flag)
         {
-            Report(true);
+            new Thread(() =>
+            {
+                Thread.Sleep(100);
+                Report(true);
+            }).Start();
         }
 
         public static void Disconnect_Helper()
@@ -84,13 +88,9 @@ namespace BoardFirmware
 
         private static void Report(bool linkUp)
         {
-            new Thread(() =>
-            {
-                Thread.Sleep(100);
-                IsLinkConnected = linkUp;
-                status = linkUp ? Connected : Disconnected;
-                NetworkChange.OnNetworkAvailabilityChanged(linkUp);
-            }).Start();
+            IsLinkConnected = linkUp;
+            status = linkUp ? Connected : Disconnected;
+            NetworkChange.OnNetworkAvailabilityChanged(linkUp);
         }
     }
 }
