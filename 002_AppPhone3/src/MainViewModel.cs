@@ -115,7 +115,8 @@ namespace AppPhone3
 
         /// <summary>
         /// Data1 is the status text and Data2 is the second value. A reply to "register"
-        /// immediately sends cmd1, so the first status appears without a button press.
+        /// immediately sends cmd1, so the first status appears without a button press, and the
+        /// buttons stay busy until that reply comes.
         /// </summary>
         public void CommandCompleted(object sender, EventResultArgs args)
         {
@@ -123,10 +124,10 @@ namespace AppPhone3
 
             ResponseMess = args.Data1;
 
-            if (args.Command == "register")
-                service.SendCommand("cmd1");
+            isbusy = args.Command == "register";
 
-            isbusy = false;
+            if (isbusy)
+                service.SendCommand("cmd1");
         }
 
         private RelayCommand _buttonRoomCmd1;

@@ -156,7 +156,7 @@ namespace AppPhone3
             if (e.Cancelled || e.Error != null)
             {
                 // Message
-                MessageBox.Show(e.Error.Message);
+                MessageBox.Show(e.Error != null ? e.Error.Message : "Cancelled");
             }
             else
             {
