@@ -38,7 +38,7 @@ namespace FEZ_PandaApplication1
            }
            catch (Exception e)
            {
-               string a = e.Message;
+               Debug.Print(e.Message);
            }
 
        }

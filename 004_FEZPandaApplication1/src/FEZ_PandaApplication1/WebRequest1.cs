@@ -33,9 +33,9 @@ namespace FEZ_PandaApplication1
                 if (req.HttpMethod.ToUpper() == "POST") ProcessRequestP(s);
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                
+                Microsoft.SPOT.Debug.Print(e.Message);
             }
             finally
             {
@@ -73,7 +73,11 @@ namespace FEZ_PandaApplication1
 
             byte[] bodyBytes = new byte[sw.Length];
 
-            sw.Read(bodyBytes, 0, (int)sw.Length);
+            // The body may arrive in more than one piece.
+            int count = 0;
+            int n;
+            while (count < bodyBytes.Length && (n = sw.Read(bodyBytes, count, bodyBytes.Length - count)) > 0)
+                count += n;
             string body = new string(Encoding.UTF8.GetChars(bodyBytes));
             return body.Trim();
         }
