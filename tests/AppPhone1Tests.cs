@@ -3,7 +3,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// AppPhone1 (001) as its host runs it on the stand-in phone, beside the stand-in room server.
+    /// AppPhone1 as its host runs it on the stand-in phone, beside the stand-in room server.
     /// </summary>
     public class AppPhone1Tests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// AppPhone3 (002) as its host runs it on the stand-in phone, beside the board program.
+    /// AppPhone3 as its host runs it on the stand-in phone, beside the board program.
     /// </summary>
     public class AppPhone3Tests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The board program (004) run from Program.Main as its own process, on the stand-in board.
+    /// The board program run from Program.Main as its own process, on the stand-in board.
     /// </summary>
     public class BoardTests
     {
@@ -16,7 +16,7 @@ namespace Tests
 
         public static RunningProgram StartBoard()
         {
-            RunningProgram board = new RunningProgram("004_FEZPandaApplication1");
+            RunningProgram board = new RunningProgram("FEZ_PandaApplication1");
             for (int i = 0; ; i++)
             {
                 try

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The network library (003) through its own classes, its natives bound to the stand-in firmware.
+    /// The network library through its own classes, its natives bound to the stand-in firmware.
     /// </summary>
     public class NetworkLibraryTests
     {

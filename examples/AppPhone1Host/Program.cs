@@ -1,4 +1,4 @@
-// Plays the phone's part for AppPhone1 (001) on the stand-in phone platform: starts App, shows
+// Plays the phone's part for AppPhone1 on the stand-in phone platform: starts App, shows
 // MainPage and its rooms, each with the Locator's ViewModelRoomN as RoomN.xaml binds it, prints
 // each room's ResponseMessage as it changes, and takes each line "<room> <cmd>" (e.g. "2 cmd1")
 // as a tap on that room's button. All of it runs on the phone's UI thread, the stand-in dispatcher.

@@ -1,4 +1,4 @@
-// Plays the phone's part for AppPhone3 (002) on the stand-in phone platform: starts App, shows
+// Plays the phone's part for AppPhone3 on the stand-in phone platform: starts App, shows
 // MainPage with the Locator's MainViewModel as App.xaml and MainPage.xaml bind it, prints the
 // page's texts each time they change, and takes each line typed (cmd1, cmd2, cmd3) as a tap on
 // that button. All of it runs on the phone's UI thread, the stand-in dispatcher.

@@ -1,4 +1,4 @@
-// Example of the network library (003) on the stand-in firmware: a PPP connection over COM1,
+// Example of the network library on the stand-in firmware: a PPP connection over COM1,
 // then Ethernet and WiFi.
 using System;
 using System.IO.Ports;

@@ -1,4 +1,4 @@
-// Stand-in for the room server that AppPhone1 (001) calls, on 127.0.0.1:13000: it keeps each
+// Stand-in for the room server that AppPhone1 calls, on 127.0.0.1:13000: it keeps each
 // numbered output on or off. turnOn?number=N and turnOff?number=N switch output N, status?number=N
 // reports it; each replies "output N: on" or "output N: off".
 using System;
