@@ -91,7 +91,7 @@ namespace AppPhone1
         /// Set by each room subclass after this constructor has run. It stays 0 until then, and it
         /// is read only when a command executes.
         /// </summary>
-        public int port;
+        public int number;
 
         public bool VisibleRoomCmd3
         {
@@ -117,7 +117,7 @@ namespace AppPhone1
 
         private void SendCommand(string cmd)
         {
-            service.SendCommand(cmd, port);
+            service.SendCommand(cmd, number);
         }
         #endregion
 

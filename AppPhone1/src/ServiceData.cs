@@ -15,7 +15,7 @@ namespace AppPhone1
         {
         }
 
-        public void SendCommand(string cmd, int port)
+        public void SendCommand(string cmd, int number)
         {
             string command = "";
             // Appended to every URI, so two identical commands never produce the same request
@@ -24,7 +24,7 @@ namespace AppPhone1
             if (cmd == "cmd1") command = "turnOn?number={0}";
             if (cmd == "cmd2") command = "turnOff?number={0}";
             if (cmd == "cmd3") command = "status?number={0}";
-            command = string.Format(command, port).Trim();
+            command = string.Format(command, number).Trim();
             string uri = uribase + command + "&" + id;
             Uri u = new Uri(uri);
             WebClient w = new WebClient();

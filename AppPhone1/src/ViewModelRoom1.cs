@@ -10,7 +10,7 @@ namespace AppPhone1
         public ViewModelRoom1() : base()
         {
             // Room 1 sends 1 as the number value of its requests.
-            this.port = 1;
+            this.number = 1;
         }
     }
 }

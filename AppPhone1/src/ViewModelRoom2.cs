@@ -10,7 +10,7 @@ namespace AppPhone1
         public ViewModelRoom2()
         {
             // Room 2 sends 2 as the number value of its requests.
-            this.port = 2;
+            this.number = 2;
         }
     }
 }

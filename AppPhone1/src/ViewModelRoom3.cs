@@ -10,7 +10,7 @@ namespace AppPhone1
         public ViewModelRoom3()
         {
             // Room 3 sends 3 as the number value of its requests.
-            this.port = 3;
+            this.number = 3;
         }
     }
 }

@@ -106,8 +106,7 @@ namespace AppPhone3
         /// </summary>
         public void ChannelCompleted(object sender, PushChannelArgs args)
         {
-            string uri = args.IsConnected.ToString();
-            ResponseMess = "IsConnected:" + uri;
+            ResponseMess = "IsConnected:" + args.IsConnected.ToString();
 
             if (args.IsConnected)
                   service.RegisterUri(args.UriChannel);

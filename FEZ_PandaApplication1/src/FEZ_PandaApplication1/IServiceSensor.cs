@@ -5,6 +5,6 @@ namespace FEZ_PandaApplication1
     public interface IServiceSensor
     {
         Object GetSensorValue1();
-        void Beep(int freq, int temp);     
+        void Beep(int freq, int duration);     
     }
 }

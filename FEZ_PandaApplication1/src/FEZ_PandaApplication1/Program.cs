@@ -161,9 +161,9 @@ namespace FEZ_PandaApplication1
             return val;
         }
 
-        public void Beep( int freq, int temp)
+        public void Beep( int freq, int duration)
         {
-            piezo.Play(freq, temp);
+            piezo.Play(freq, duration);
         }
 
     }
