@@ -18,9 +18,7 @@ namespace AppPhone3
         /// </summary>
         protected void BroadcastData(string key, object value)
         {
-            NotificationMessage<object> message = null;
-
-            message = new NotificationMessage<object>(this, typeof(App), value, key);
+            NotificationMessage<object> message = new NotificationMessage<object>(this, typeof(App), value, key);
             Messenger.Default.Send<NotificationMessage<object>, App>(message); 
         }
 

@@ -48,8 +48,7 @@ namespace AppPhone1.Services
 
         public void SendCommand(string url, String token)
         {
-            string uuid;
-            uuid = System.Guid.NewGuid().ToString();
+            string uuid = System.Guid.NewGuid().ToString();
             // A fresh GUID after "&" makes every URI distinct, so no cached reply is reused. The
             // url should already hold a query, e.g. "cmd?x=1" becomes "cmd?x=1&<guid>".
             string urifinal = uribase + url.Trim() + "&" + uuid;

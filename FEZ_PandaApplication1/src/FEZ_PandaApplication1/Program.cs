@@ -34,7 +34,7 @@ namespace FEZ_PandaApplication1
 
            try
            {
-               p. StartProgram();
+               p.StartProgram();
            }
            catch (Exception e)
            {
@@ -88,9 +88,7 @@ namespace FEZ_PandaApplication1
 
             while(true)
             {
-                double val = 0;
-
-                val = ((double)GetSensorValue1());
+                GetSensorValue1();
                 Thread.Sleep(5000);
             }
         }

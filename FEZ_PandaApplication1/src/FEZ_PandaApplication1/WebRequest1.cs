@@ -27,8 +27,7 @@ namespace FEZ_PandaApplication1
 
                 req = context.Request;
 
-                int k = req.RawUrl.Length - 1;
-                string s = req.RawUrl.Substring(1, k);
+                string s = req.RawUrl.Substring(1);
                 if (req.HttpMethod.ToUpper() == "GET") ProcessRequestG(s);
                 if (req.HttpMethod.ToUpper() == "POST") ProcessRequestP(s);
 
@@ -109,9 +108,8 @@ namespace FEZ_PandaApplication1
                 string strParam = Piece1[1];
                 string[] Params = strParam.Split('&');
 
-                foreach (object o in Params)
+                foreach (string s in Params)
                 {
-                    string s = (string)o;
                     string[] pieces = s.Split('=');
 
                     if (table.Contains(pieces[0]))

@@ -20,8 +20,6 @@ namespace FEZ_PandaApplication1
         /// </summary>
         protected override void OnProcessRequestG(string url, string input, Hashtable table)
         {
-            string number = (string)table["number"];
-
             string cmd = (string)table["command"];
 
             if (cmd == "command1")

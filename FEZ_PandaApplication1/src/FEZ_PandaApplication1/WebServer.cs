@@ -58,9 +58,8 @@ namespace FEZ_PandaApplication1
                     t1.Start();
 
                 }
-                catch(Exception e)
+                catch(Exception)
                 {
-                    string message = e.Message;
                 }
 
             }
